@@ -124,6 +124,8 @@ public class TryNewSkin : MonoBehaviour
 	{
 		EnableEndGamePopUp();
 		currentWins++;
+		// The offer comes after winsTillShowOffer wins, while a skin is left to offer.
+		if (currentWins >= winsTillShowOffer && HasUnopenedSkins()) { currentWins = 0; ShowPopUP(); }
 	}
 
 	public bool NeedToShowRequest()
