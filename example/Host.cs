@@ -67,7 +67,8 @@ namespace Example
             if (buttons.Count == 0) return "no button " + name + "\n";
             if (!buttons[0].interactable) return "button " + name + " is off\n";
             buttons[0].onClick.Invoke();
-            Frames(1);
+            // A scene load ends the frame; its Start comes with the next one.
+            Frames(2);
             return "";
         }
 

@@ -61,8 +61,8 @@ public class LevelSystem : MonoBehaviour
         NextLevelText.text = "";
         LeftBallBG.enabled = true;
         RightBall.enabled = true;
-        bonusText.enabled = true;
-        bonusText.enabled = true;
+        bonusText.enabled = false;
+        bonusText.enabled = false;
         barBG.enabled = true;
 
         LeftBall.enabled = true;
