@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Example.Build;
@@ -46,7 +47,7 @@ namespace Example
             var motor = playerGo.AddComponent<PlayerMotor>();
             motor.ForwardSpeed = 2f;
             motor.DirectionSpeed = 5f;
-            motor.ForwardDirectionDependence = 0.3f;
+            motor.ForwardDirectionDependence = 0.1f;
             motor.BonusLevelBorders = 2f;
             player.PerfectInRowNeed = 4;
             var ball = Go("Ball", playerGo.transform);
@@ -195,7 +196,7 @@ namespace Example
             var next = Button("Continue", win.transform, true);
             next.gameObject.AddComponent<RestartButton>();
             Button("Home", win.transform, true).gameObject.AddComponent<SceneSwitch>();
-            var bonus = BonusScreen(win.transform, next.gameObject);
+            var bonus = BonusScreen(world, win.transform, next.gameObject);
             gm.BonusLevel = bonus;
 
             // Game over.
@@ -242,7 +243,7 @@ namespace Example
             ads.RewardedVideoBg = adCanvas.AddComponent<Canvas>();
             Label("Ad Text", adCanvas.transform, "video...");
             ads.ShowAdButton = bonus.playAgain.gameObject;
-            ads.playButton = Button("PlayBonus", bonus.transform, false).gameObject;
+            ads.playButton = Button("PlayBonus", win.transform, false).gameObject;
             ads.playButton.AddComponent<RestartButton>().IsContinueGameplay = true;
             ads.skipButton = bonus.skipButton;
             ads.reviveButton = revive.gameObject;
@@ -308,9 +309,10 @@ namespace Example
             selector.WithoutHaptic = Label("Without Haptic", panel.transform, "SOUND").gameObject;
         }
 
-        static BonusLevelUI BonusScreen(Transform win, GameObject continueButton)
+        /// <summary>The bonus dots and labels show over the title and the win screen; its buttons sit on the win screen.</summary>
+        static BonusLevelUI BonusScreen(Transform world, Transform win, GameObject continueButton)
         {
-            var bonus = Ui("Bonus Level", win).AddComponent<BonusLevelUI>();
+            var bonus = Ui("Bonus Level", world).AddComponent<BonusLevelUI>();
             var t = bonus.transform;
             bonus.dotsBackGround = Picture("Dots Background", t);
             bonus.bonusDotsBgs = Pictures("Dot Background ", t, BonusLevelUI.BONUS_LEVEL);
@@ -325,11 +327,13 @@ namespace Example
             bonus.BonusLabelText = Label("Bonus Label", t, "BONUS");
             bonus.bonusLevelProgressIcon = Picture("Bonus Crystal Icon", t);
             bonus.bonusLevelProgressText = Label("Bonus Crystals", t);
-            bonus.playAgain = Button("PlayAgain", t, true, bonus.OnPlayBonusAgainPressed);
-            bonus.Skip = Button("Skip", t, true, bonus.OnSkipPressed);
+            bonus.playAgain = Button("PlayAgain", win, true, bonus.OnPlayBonusAgainPressed);
+            bonus.Skip = Button("Skip", win, true, bonus.OnSkipPressed);
             bonus.Skip.gameObject.AddComponent<RestartButton>();
             bonus.skipButton = bonus.Skip.gameObject;
             bonus.ContinueButton = continueButton;
+            foreach (var image in bonus.bonusDots.Concat(bonus.bonusDotsBgs).Append(bonus.dotsBackGround)) image.enabled = false;
+            foreach (var label in bonus.OnScreenLabels.Concat(bonus.BonusLevelComlipe).Append(bonus.BonusLabelText)) label.enabled = false;
             return bonus;
         }
 

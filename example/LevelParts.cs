@@ -9,7 +9,7 @@ namespace Example
     /// </summary>
     static class LevelParts
     {
-        public const float Spacing = 10.6f;
+        public const float Spacing = 10.5f;
 
         public static GameObject CollectablePrefab(Transform prefabs)
         {

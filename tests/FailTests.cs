@@ -64,14 +64,14 @@ namespace Tests
         [Fact]
         public void RestartReloadsTheLevelResetsTheScoreAndShowsTheInterstitialPastLevel4()
         {
-            Game.Start(level: 5);
+            Game.Start(level: 6);
             Game.Run("tap Close", "tap Play", "wait 1");
             Assert.True(Game.Manager.Score.CurrentScore > 0);
             var oldLevel = Game.Manager.level;
             string screen = Game.Run("drag 100", "wait 3", "release", "tap NoThanks");
             Assert.True(oldLevel == null);
             Assert.Equal("0", Game.Line(screen, "Score"));
-            Assert.Equal("5", Game.Line(screen, "Level"));
+            Assert.Equal("6", Game.Line(screen, "Level"));
 
             int before = interstitials;
             Game.Run("tap Play", "drag 100", "wait 3", "release", "tap Revive", "drag 100", "wait 3", "release");

@@ -56,7 +56,7 @@ namespace Tests
             Assert.Equal(last, PlayerPrefs.GetInt("score_best"));
             Assert.Equal(2, PlayerPrefs.GetInt("level"));
 
-            string screen = Game.Run("tap Continue");
+            string screen = Game.Run("wait 1", "tap Continue");
             Assert.Equal("2", Game.Line(screen, "Level"));
             Assert.Equal(last.ToString(), Game.Line(screen, "Score"));
             Assert.Equal(GameManager.GameState.Title, Game.Manager.CurrentGameState);
