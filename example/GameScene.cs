@@ -407,7 +407,7 @@ namespace Example
             var cam = shopCamera.gameObject.AddComponent<ShopCamera>();
             var stand = Go("Stand", null, new Vector3(100, 0, 0));
             stand.transform.SetParent(shopCamera.transform, true);
-            Box(stand, new Vector3(2, 0.5f, 2));
+            Box(stand, new Vector3(12, 0.5f, 2));
             cam.InactivePos = Go("Inactive Pos", shopCamera.transform).transform;
             cam.InactivePos.position = new Vector3(100, -30, -40);
             cam.MoveIn = Go("Move In", shopCamera.transform).transform;

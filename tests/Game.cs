@@ -17,7 +17,7 @@ namespace Tests
     static class Game
     {
         /// <summary>A fresh install at the given level: no saved data, the engine's and the game's statics as at a process start.</summary>
-        public static string Start(int level = 1, int seed = 1)
+        public static string Start(int level = 1, int seed = 1, int crystals = 0)
         {
             PlayerPrefs.DeleteAll();
             UnityEngine.Random.InitState(seed);
@@ -35,6 +35,7 @@ namespace Tests
             SettingUI.isHapticOn = false;
             UnityEngine.Purchasing.CodelessIAPStoreListener.Instance.PaysForTest = false;
             if (level != 1) PlayerPrefs.SetInt("level", level);
+            if (crystals != 0) PlayerPrefs.SetInt("collected", crystals);
             Host.Boot();
             return Host.Screen();
         }
