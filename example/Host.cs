@@ -92,16 +92,22 @@ namespace Example
             touch = null;
         }
 
-        /// <summary>Every active Text, the active buttons, and the world: game state, ball, next platform.</summary>
+        /// <summary>Every visible Text, the active buttons, and the world: game state, ball, next platform.</summary>
         public static string Screen()
         {
             var text = new StringBuilder();
-            foreach (var label in Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text.Trim() != ""))
+            foreach (var label in Object.FindObjectsOfType<Text>().Where(Visible))
                 text.Append(label.name).Append(": ").Append(label.text.Replace("\n", " ").Trim()).Append('\n');
             var buttons = Object.FindObjectsOfType<Button>().Where(b => b.enabled).Select(b => b.interactable ? b.name : b.name + " (off)");
             text.Append("buttons: ").Append(string.Join(", ", buttons)).Append('\n');
             text.Append(World()).Append('\n');
             return text.ToString();
+        }
+
+        /// <summary>Shown, with some text, not faded out or shrunk to nothing.</summary>
+        static bool Visible(Text label)
+        {
+            return label.enabled && label.text.Trim() != "" && label.color.a > 0 && label.transform.lossyScale.x != 0;
         }
 
         static string World()

@@ -272,9 +272,9 @@ public class PopUpDailyReward : MonoBehaviour
             _skinToGive = Random.Range(0,9);
             for (int i = 0;i<IngameBallPos.childCount;i++)
             {
-                // Always removes child 0, because each Destroy takes effect only at frame end; the
-                // count is read before any removal shows.
-                Destroy(IngameBallPos.GetChild(0).gameObject);
+                // Destroy takes effect only at frame end, so the count does not shrink and each
+                // index names another old ball.
+                Destroy(IngameBallPos.GetChild(i).gameObject);
             }
             GameObject g = Instantiate(SkinManager.instance.PlayerSkins[_skinToGive]);
             g.transform.SetParent(IngameBallPos);
