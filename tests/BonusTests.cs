@@ -32,12 +32,13 @@ namespace Tests
             Assert.True(bar.isBonusedLevel && bar.ColoredBG.enabled && !bar.Bar.enabled);
             Assert.Single(Game.Manager.level.GetComponentsInChildren<LevelPart>());
             Game.Run("tap Play");
-            string screen = Game.Steer();
+            Game.Steer();
             Assert.Equal(GameManager.GameState.Win, Game.Manager.CurrentGameState);
             Assert.Equal(15, PlayerPrefs.GetInt("level"));
+            string screen = Game.Run("wait 2.5");
             Assert.Equal("+40", Game.Line(screen, "Bonus Crystals"));
 
-            screen = Game.Run("wait 2", "tap PlayAgain");
+            screen = Game.Run("tap PlayAgain");
             Assert.Contains("PlayBonus", Game.Buttons(screen));
             Assert.DoesNotContain("PlayAgain", Game.Buttons(screen));
             Game.Run("tap PlayBonus");
