@@ -444,7 +444,7 @@ namespace Example
             offer.BuyButton = Button("BuySkin", panel.transform, true, offer.TryToBuy);
             Label("BuySkin Text", offer.BuyButton.transform, "BUY");
             Button("Rent", panel.transform, true, offer.TryToRent);
-            Button("Try", panel.transform, true, offer.OnTryNewSkinPressed, () => panel.gameObject.SetActive(false));
+            Button("Try", panel.transform, true, offer.OnTryNewSkinPressed);
             Button("CloseOffer", panel.transform, true, offer.OnClosePressed, () => panel.gameObject.SetActive(false));
             offer.EndLevelpopUp = Picture("End Level Offer", Picture("End Level Offer Panel", world, false).transform);
             return offer;

@@ -53,8 +53,8 @@ public class TryNewSkin : MonoBehaviour
 		if(winsTillShowOffer<=0) winsTillShowOffer = 3;
 
 		// The rent flag and expiry are strings; the expiry holds DateTime ticks written by
-		// SetRent.
-		if (PlayerPrefs.GetString(IS_PLAYER_RENT, "0").Equals("1"))
+		// SetRent. An expired rent is not restored.
+		if (PlayerPrefs.GetString(IS_PLAYER_RENT, "0").Equals("1") && new DateTime(long.Parse(PlayerPrefs.GetString(TIME_TILL_PLAYER_RENT, "100"))) > DateTime.Now)
 		{
 			var Time = long.Parse(PlayerPrefs.GetString(TIME_TILL_PLAYER_RENT, "100"));
 			var PlayertRenteSkinID = PlayerPrefs.GetInt(SKIN_INDEX_PLAYER_RENT, 0);

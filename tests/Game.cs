@@ -16,10 +16,10 @@ namespace Tests
     /// </summary>
     static class Game
     {
-        /// <summary>A fresh install at the given level: no saved data, the engine's and the game's statics as at a process start.</summary>
-        public static string Start(int level = 1, int seed = 1, int crystals = 0)
+        /// <summary>A fresh install at the given level (or a restarted app, keeping its save): the engine's and the game's statics as at a process start.</summary>
+        public static string Start(int level = 1, int seed = 1, int crystals = 0, bool keepSave = false)
         {
-            PlayerPrefs.DeleteAll();
+            if (!keepSave) PlayerPrefs.DeleteAll();
             UnityEngine.Random.InitState(seed);
             Time.timeScale = 1;
             Time.fixedDeltaTime = 0.02f;
