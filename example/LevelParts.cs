@@ -155,11 +155,11 @@ namespace Example
             crystal.AddComponent<CollectableFollowPlayer>();
 
             var slow = Go("Slow Motion", part.transform, new Vector3(0, 3, 2.6f * Spacing));
-            Box(slow, new Vector3(12, 12, 0.5f), true);
+            Box(slow, new Vector3(40, 12, 0.5f), true);
             var slowMotion = slow.AddComponent<SlowMotion>();
             slowMotion.onCollide.AddListener(slowMotion.SetSlowMo);
-            var stop = Go("Slow Motion End", part.transform, new Vector3(0, 3, 3.4f * Spacing));
-            Box(stop, new Vector3(12, 12, 0.5f), true);
+            var stop = Go("Slow Motion End", part.transform, new Vector3(0, 3, 2.95f * Spacing));
+            Box(stop, new Vector3(40, 12, 0.5f), true);
             stop.AddComponent<SlowMotion>().StopSlowMo = true;
             return part;
         }

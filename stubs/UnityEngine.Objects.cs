@@ -121,7 +121,7 @@ namespace UnityEngine
                 {
                     object value = f.GetValue(c);
                     if (value is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
-                    else if (value is Events.UnityEventBase) f.SetValue(c, Activator.CreateInstance(value.GetType()));
+                    else if (value is Events.UnityEventBase events) f.SetValue(c, events.CopyFor(target => target is Object t && map.TryGetValue(t, out var copied) ? copied : target));
                     else if (value is Array array && !(value is string))
                     {
                         var copy = (Array)array.Clone();

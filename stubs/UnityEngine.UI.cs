@@ -7,12 +7,31 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase { }
+    /// <summary>
+    /// Listeners a scene or prefab holds are copied with it by Instantiate, each pointing at the
+    /// copy of its target, as Unity's persistent listeners do.
+    /// </summary>
+    public abstract class UnityEventBase
+    {
+        internal abstract UnityEventBase CopyFor(Func<object, object> remap);
+
+        internal static List<T> Copy<T>(List<T> calls, Func<object, object> remap) where T : Delegate
+        {
+            return calls.ConvertAll(call => (T)Delegate.CreateDelegate(typeof(T), remap(call.Target), call.Method));
+        }
+    }
 
     /// <summary>Listeners run in the order added; an Invoke runs the listeners it started with.</summary>
     public class UnityEvent : UnityEventBase
     {
-        readonly List<UnityAction> calls = new List<UnityAction>();
+        List<UnityAction> calls = new List<UnityAction>();
+
+        internal override UnityEventBase CopyFor(Func<object, object> remap)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            copy.calls = Copy(calls, remap);
+            return copy;
+        }
 
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
@@ -22,7 +41,14 @@ namespace UnityEngine.Events
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+        List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+        internal override UnityEventBase CopyFor(Func<object, object> remap)
+        {
+            var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
+            copy.calls = Copy(calls, remap);
+            return copy;
+        }
 
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
