@@ -258,9 +258,14 @@ namespace Example
             for (int i = 0; i < 3; i++)
             {
                 Color c = Color.Lerp(from, to, i / 2f);
-                preset.PlatformColors[i] = new LevelColors.PlatformColor { Normal = c, Good = c * 0.8f, Perfect = c * 0.6f, SuperPerfect = c * 0.4f };
+                preset.PlatformColors[i] = new LevelColors.PlatformColor { Normal = c, Good = Shade(c, 0.8f), Perfect = Shade(c, 0.6f), SuperPerfect = Shade(c, 0.4f) };
             }
             return preset;
+        }
+
+        static Color Shade(Color c, float brightness)
+        {
+            return new Color(c.r * brightness, c.g * brightness, c.b * brightness);
         }
 
         static LevelSystem LevelBar(Transform world)
