@@ -4,26 +4,22 @@ using System.Collections.Generic;
 
 public class IronSourcePlacement
 {
-    readonly string placementName, rewardName;
+    readonly string rewardName;
     readonly int rewardAmount;
 
     public IronSourcePlacement(string placementName, string rewardName, int rewardAmount)
     {
-        this.placementName = placementName;
         this.rewardName = rewardName;
         this.rewardAmount = rewardAmount;
     }
 
-    public string getPlacementName() { return placementName; }
     public string getRewardName() { return rewardName; }
     public int getRewardAmount() { return rewardAmount; }
 }
 
 public class IronSourceError
 {
-    public IronSourceError(int code, string description) { Code = code; Description = description; }
-    public int Code { get; }
-    public string Description { get; }
+    public IronSourceError(int code, string description) { }
 }
 
 public static class IronSourceEvents

@@ -49,8 +49,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        public Material[] sharedMaterials { get { return shared; } set { shared = value; own = false; } }
-
         /// <summary>The first read gives this renderer its own copies, so the shared ones stay unchanged.</summary>
         public Material[] materials
         {

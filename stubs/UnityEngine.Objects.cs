@@ -332,8 +332,6 @@ namespace UnityEngine
             PlayerLoop.StartCoroutine(co);
             return co;
         }
-
-        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
     }
 
     public class Transform : Component, IEnumerable
@@ -378,7 +376,6 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 

@@ -42,7 +42,6 @@ namespace UnityEngine
             }
             Time.time += scaled;
             Time.deltaTime = scaled;
-            Time.unscaledTime += seconds;
             Time.frameCount++;
             RunStarts();
             foreach (var c in Behaviours()) if (c.started) Send(c, "Update");
@@ -218,7 +217,6 @@ namespace UnityEngine
         internal static bool inFixedStep;
 
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;

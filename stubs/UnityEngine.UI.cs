@@ -83,8 +83,10 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
+        float _fillAmount = 1f;
+
         public Sprite sprite;
-        public float fillAmount = 1f;
+        public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); } }
     }
 
     public class RawImage : Graphic

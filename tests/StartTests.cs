@@ -95,5 +95,39 @@ namespace Tests
             screen = Game.Run("tap NoThanks");
             Assert.Equal("5", Game.Line(screen, "Crystals"));
         }
+
+        [Fact]
+        public void JoysticksTurnADragIntoAnInputOfAtMostOne()
+        {
+            Game.Start();
+            var go = new GameObject("Fixed", typeof(RectTransform));
+            var fixedStick = go.AddComponent<FixedJoystick>();
+            fixedStick.background = (RectTransform)new GameObject("Background", typeof(RectTransform)).transform;
+            fixedStick.background.sizeDelta = new Vector2(200, 200);
+            fixedStick.background.position = new Vector3(500, 300, 0);
+            fixedStick.handle = (RectTransform)new GameObject("Handle", typeof(RectTransform)).transform;
+            Game.Run("wait 0.02");
+            fixedStick.OnPointerDown(Touch(550, 300));
+            Assert.Equal(new Vector2(0.5f, 0), fixedStick.Direction);
+            Assert.Equal(new Vector2(50, 0), fixedStick.handle.anchoredPosition);
+            fixedStick.OnDrag(Touch(500, 0));
+            Assert.Equal(new Vector2(0, -1), fixedStick.Direction);
+            fixedStick.OnPointerUp(Touch(500, 0));
+            Assert.Equal(Vector2.zero, fixedStick.Direction);
+
+            var floating = Object.FindObjectOfType<FloatingJoystick>();
+            floating.OnPointerDown(Touch(100, 100));
+            floating.OnDrag(Touch(230, 100));
+            Assert.Equal(new Vector2(1, 0), floating.Direction);
+            floating.OnDrag(Touch(180, 100));
+            Assert.Equal(new Vector2(0.5f, 0), floating.Direction);
+            floating.OnPointerUp(Touch(180, 100));
+            Assert.False(floating.background.gameObject.activeSelf);
+        }
+
+        static UnityEngine.EventSystems.PointerEventData Touch(float x, float y)
+        {
+            return new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(x, y) };
+        }
     }
 }
