@@ -51,8 +51,6 @@ namespace UnityEngine
 
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
-        internal virtual float Radius() { return 0; }
-
         internal Vector3 Center(Vector3 local) { return transform.TransformPoint(local); }
     }
 
@@ -61,7 +59,7 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
 
-        internal override float Radius()
+        internal float Radius()
         {
             Vector3 s = transform.lossyScale;
             return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
