@@ -9,7 +9,7 @@ public static class DailyRewardManager
 {
     private const string DAY = "daily_reward_day";
     private const string TAKEN_DATE = "daily_reward_taken_date";
-    public const int DAYS = 7;
+    private const int DAYS = 7;
 
     private static bool _isLoaded;
     private static int _takenDay;

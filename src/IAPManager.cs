@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 /// </summary>
 public class IAPManager : MonoBehaviour
 {
-    public const string SKIN_10K = "jumper.skin.10k";
+    private const string SKIN_10K = "jumper.skin.10k";
 
     public static IAPManager instance;
 
