@@ -1,6 +1,8 @@
-// Stand-in for the rest of the Unity engine that the scripts call (UnityEngine): cameras, materials, renderers, particles, textures, PlayerPrefs, Application, Screen, Debug, attributes.
+// Stand-in for the rest of the Unity engine that the scripts call (UnityEngine): cameras, materials, renderers, particles, textures, PlayerPrefs (kept in the file the host names), Application, Screen, Debug, attributes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -145,10 +147,31 @@ namespace UnityEngine
         public static void LogException(Exception e) { Console.Error.WriteLine("exception: " + e); }
     }
 
-    /// <summary>Kept in memory for the run.</summary>
+    /// <summary>Kept in memory, and in the file FilePath where the host names one: Save writes it, the first read after a start loads it.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public static string FilePath;
+
+        static Dictionary<string, object> loaded;
+
+        static Dictionary<string, object> values
+        {
+            get
+            {
+                if (loaded != null) return loaded;
+                loaded = new Dictionary<string, object>();
+                if (FilePath == null || !File.Exists(FilePath)) return loaded;
+                foreach (string line in File.ReadAllLines(FilePath))
+                {
+                    string[] parts = line.Split(new[] { '\t' }, 3);
+                    if (parts.Length < 3) continue;
+                    if (parts[0] == "int") loaded[parts[1]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
+                    else if (parts[0] == "float") loaded[parts[1]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
+                    else if (parts[0] == "string") loaded[parts[1]] = parts[2];
+                }
+                return loaded;
+            }
+        }
 
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
@@ -157,8 +180,20 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
+        public static void DeleteAll() { loaded = new Dictionary<string, object>(); }
+
+        /// <summary>Writes every key as a line: its type (int, float or string), the key and the value, split by tabs.</summary>
+        public static void Save()
+        {
+            if (FilePath == null) return;
+            var lines = new List<string>();
+            foreach (var pair in values)
+            {
+                string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
+                lines.Add(type + "\t" + pair.Key + "\t" + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
+            }
+            File.WriteAllLines(FilePath, lines);
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
