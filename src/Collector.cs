@@ -13,6 +13,7 @@ public class Collector : MonoBehaviour {
 	/// <summary>
 	/// Subclassed because UnityEvent&lt;bool&gt; cannot be serialized in the Inspector directly.
 	/// </summary>
+	[System.Serializable]
 	public class UnityBoolEvent : UnityEvent<bool> { }
 
 	public void Collect(int value) {

@@ -8,8 +8,9 @@ public class CollectorEvent : Collectable {
     public override void OnTriggerEnter(Collider other)
     {
         // Runs first, so the base pickup is collected and destroyed before the bonus count goes
-        // up.
+        // up. Only a Collector's touch counts, as in the base.
         base.OnTriggerEnter(other);
-        BonusLevelUI.BonusLevelCrystalCollected+=value;
+        if (other.GetComponent<Collector>() != null)
+            BonusLevelUI.BonusLevelCrystalCollected+=value;
     }
 }

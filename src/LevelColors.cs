@@ -68,7 +68,10 @@ public class LevelColors : MonoBehaviour
 
         // Cameras fade over one second through DOTween; fog and ground switch at once.
         MainCamera.DOColor(backgroundColor, 1);
-        ShopCamera.DOColor(backgroundColor / 2, 1);
+        // Half brightness with alpha kept at 1, as in Start.
+        var shopColor = backgroundColor / 2;
+        shopColor.a = 1;
+        ShopCamera.DOColor(shopColor, 1);
         PrevewCamera.DOColor(backgroundColor, 1);
 
         RenderSettings.fogColor = backgroundColor;
@@ -147,8 +150,9 @@ public class LevelColors : MonoBehaviour
             colors[i] = new GradientColorKey();
             alphas[i] = new GradientAlphaKey();
             
-            // Keys are spaced evenly from 0 to 1, e.g. three colours sit at 0, 0.5 and 1.
-            float point = (float)i / ( ( float ) platformColors.Length - 1 );
+            // Keys are spaced evenly from 0 to 1, e.g. three colours sit at 0, 0.5 and 1; a lone
+            // colour sits at 0.
+            float point = platformColors.Length == 1 ? 0 : (float)i / ( ( float ) platformColors.Length - 1 );
             colors[i].time = point;
             alphas[i].time = point;
             

@@ -88,7 +88,9 @@ public class Squasher : MonoBehaviour
 	{
 		if(trail!= null)
 		{
-			_pausedTrailTime = trail.time;
+			// A second call within the 0.1 s finds time at zero and keeps the length saved first.
+			if (trail.time > 0)
+				_pausedTrailTime = trail.time;
 			trail.time = 0;
 			trail.DOTime(0f, 0.1f).onComplete+=(() =>
 			{

@@ -44,6 +44,12 @@ public class TargetScaler : MonoBehaviour
 		});
 	}
 
+	void OnDisable()
+	{
+		// Ends the loop, so enabling again runs one loop and not two.
+		transform.DOKill();
+	}
+
 	void FixedUpdate()
 	{
 		for (int i = 0; i < areas.Length; i++)

@@ -31,6 +31,10 @@ namespace Tests
             var bar = Game.Manager.UI.LevelProgress;
             Assert.True(bar.isBonusedLevel && bar.ColoredBG.enabled && !bar.Bar.enabled);
             Assert.Single(Game.Manager.level.GetComponentsInChildren<LevelPart>());
+            var crystals = Game.Manager.level.GetComponentsInChildren<CollectorEvent>();
+            int collected = BonusLevelUI.BonusLevelCrystalCollected;
+            crystals[0].OnTriggerEnter(crystals[1].GetComponent<Collider>());
+            Assert.Equal(collected, BonusLevelUI.BonusLevelCrystalCollected);
             Game.Run("tap Play");
             Game.Steer();
             Assert.Equal(GameManager.GameState.Win, Game.Manager.CurrentGameState);
