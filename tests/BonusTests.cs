@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J8: the bonus dots, the bonus level and its replay.</summary>
+    /// <summary>The bonus dots, the bonus level and its replay.</summary>
     public class BonusTests
     {
         static int Progress { get { return (int)typeof(BonusLevelUI).GetField("BonusLevelProgress", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); } }

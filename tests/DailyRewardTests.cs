@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>J10: the daily reward pop-up, the streak, the gem and skin days.</summary>
+    /// <summary>The daily reward pop-up, the streak, the gem and skin days.</summary>
     public class DailyRewardTests
     {
         /// <summary>A streak whose last reward, of the given day, was taken that many days ago.</summary>

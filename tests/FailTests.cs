@@ -5,7 +5,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>J5–J7: the ways a run fails, the revive, the restart and its interstitial.</summary>
+    /// <summary>The ways a run fails, the revive, the restart and its interstitial.</summary>
     public class FailTests
     {
         static int interstitials;

@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>J12–J16: settings, the other buttons, the track pieces, the feedback, the level rules.</summary>
+    /// <summary>Settings, the other buttons, the track pieces, the feedback, the level rules.</summary>
     public class PiecesTests
     {
         static T Find<T>() where T : class { return Object.FindObjectOfType<T>(); }

@@ -7,7 +7,7 @@ using Type = ShopManager.OpenRequirements.RequirementsType;
 
 namespace Tests
 {
-    /// <summary>J9: the skin shop, its prices and purchases, and the unlock requirements.</summary>
+    /// <summary>The skin shop, its prices and purchases, and the unlock requirements.</summary>
     public class ShopTests
     {
         static string Crystals(string screen) { return Game.Line(screen, "Crystals"); }

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-    /// <summary>J1–J4: the title, a level played and won, the perfect streak, crystals.</summary>
+    /// <summary>The title, a level played and won, the perfect streak, crystals.</summary>
     public class StartTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J11: the skin offer, tried, bought or rented for a day.</summary>
+    /// <summary>The skin offer, tried, bought or rented for a day.</summary>
     public class TryNewSkinTests
     {
         static string BallSkin { get { return SkinManager.instance.PlayerSkinSpawnTransform.GetChild(0).name; } }
