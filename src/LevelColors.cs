@@ -42,24 +42,24 @@ public class LevelColors : MonoBehaviour
     {
         var background = GetPreset().BackgroundColor;
 
-        var mainCamera = background;
-        mainCamera.a = 1;
+        var mainColor = background;
+        mainColor.a = 1;
 
         // The shop camera gets half brightness; alpha is reset to 1 because dividing the colour
         // halves alpha too.
-        var shopCamera = background / 2;
-        shopCamera.a = 1;
+        var shopColor = background / 2;
+        shopColor.a = 1;
 
-        MainCamera.backgroundColor = mainCamera;
-        ShopCamera.backgroundColor = shopCamera;
-        PrevewCamera.backgroundColor = mainCamera;
+        MainCamera.backgroundColor = mainColor;
+        ShopCamera.backgroundColor = shopColor;
+        PrevewCamera.backgroundColor = mainColor;
 
-        RenderSettings.fogColor = mainCamera;
+        RenderSettings.fogColor = mainColor;
 
         // The ground is 10% brighter than the background.
-        var radarColor = background * 1.1f;
-        radarColor.a = 1;
-        GroundMaterial.color = radarColor;
+        var groundColor = background * 1.1f;
+        groundColor.a = 1;
+        GroundMaterial.color = groundColor;
     }
 
     public void SoftRepaint()
@@ -76,9 +76,9 @@ public class LevelColors : MonoBehaviour
 
         RenderSettings.fogColor = backgroundColor;
 
-        var groundMaterial = backgroundColor * 1.1f;
-        groundMaterial.a = 1;
-        GroundMaterial.color = groundMaterial;
+        var groundColor = backgroundColor * 1.1f;
+        groundColor.a = 1;
+        GroundMaterial.color = groundColor;
     }
 
 	public void CheckPreset()
@@ -152,7 +152,7 @@ public class LevelColors : MonoBehaviour
             
             // Keys are spaced evenly from 0 to 1, e.g. three colours sit at 0, 0.5 and 1; a lone
             // colour sits at 0.
-            float point = platformColors.Length == 1 ? 0 : (float)i / ( ( float ) platformColors.Length - 1 );
+            float point = platformColors.Length == 1 ? 0 : (float)i / (platformColors.Length - 1);
             colors[i].time = point;
             alphas[i].time = point;
             
