@@ -141,7 +141,7 @@ public class RewardedVideoManager : MonoBehaviour
         }
     }
 
-    private void RewardedVideoAdShowFailedEvent(IronSourceError obj)
+    private void RewardedVideoAdShowFailedEvent(IronSourceError error)
     {
         EnableMainCanvas();
     }
@@ -150,17 +150,17 @@ public class RewardedVideoManager : MonoBehaviour
     /// Public so ReviveButton can call it directly in the editor; the placement reward name selects
     /// the grant.
     /// </summary>
-    public void RewardedVideoAdRewardedEvent(IronSourcePlacement obj)
+    public void RewardedVideoAdRewardedEvent(IronSourcePlacement placement)
     {
         EnableMainCanvas();
         FirebaseAnalytics.LogEvent("videoads_show");
 
 
         // A null placement still restores the main canvas and logs the event, but grants nothing.
-        if (obj != null)
+        if (placement != null)
         {
-            string Reward = obj.getRewardName();
-            var Amount = obj.getRewardAmount();
+            string Reward = placement.getRewardName();
+            var Amount = placement.getRewardAmount();
 
             if (Reward.Equals("Gems"))
             {
@@ -201,11 +201,11 @@ public class RewardedVideoManager : MonoBehaviour
         EnableMainCanvas();
     }
 
-    private void RewardedVideoAvailabilityChangedEvent(bool obj)
+    private void RewardedVideoAvailabilityChangedEvent(bool available)
     {
         // Only lost availability restores the main canvas; a pending request keeps waiting while
         // availability is true.
-        if(!obj){
+        if(!available){
             EnableMainCanvas();
         }
     }

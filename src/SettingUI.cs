@@ -101,7 +101,7 @@ public class SettingUI : MonoBehaviour {
 
 
 
-		Color img2 = bgImage.color;
+		Color bgColor = bgImage.color;
 
 
 
@@ -119,7 +119,7 @@ public class SettingUI : MonoBehaviour {
 
 
 
-			img2 = Color.Lerp(img2, OpenedColor, colorChangeSpeed);
+			bgColor = Color.Lerp(bgColor, OpenedColor, colorChangeSpeed);
 
 			cristalPos.x = Mathf.MoveTowards(cristalPos.x, CristalOpenedPos, Speed* Time.deltaTime);
 
@@ -129,7 +129,7 @@ public class SettingUI : MonoBehaviour {
 
 			pos.x = Mathf.MoveTowards(pos.x, ClosetState,   Speed*Time.deltaTime);
 
-			img2 = Color.Lerp(img2, ClosedColor, colorChangeSpeed);
+			bgColor = Color.Lerp(bgColor, ClosedColor, colorChangeSpeed);
 
 			cristalPos.x = Mathf.MoveTowards(cristalPos.x, CristalClosedPos, Speed* Time.deltaTime);
 
@@ -137,9 +137,9 @@ public class SettingUI : MonoBehaviour {
 
 		}
 
-		bgImage.color = img2;
+		bgImage.color = bgColor;
 		
-		bgImage2.color = img2;
+		bgImage2.color = bgColor;
 
 		bgPos.anchoredPosition = pos;
 
