@@ -258,8 +258,7 @@ public class Level : MonoBehaviour
             int index = 0;
             foreach (Platform platform in part.GetComponentsInChildren<Platform>())
             {
-                int levelPart = 0;
-                levelPart = (int)platform.transform.position.z / 2 + 1;
+                int levelPart = (int)platform.transform.position.z / 2 + 1;
 
                 LevelColors.PlatformColor current = new LevelColors.PlatformColor();
                 current.Normal = GetBonusLevelColor(levelPart);

@@ -42,7 +42,6 @@ public class LevelSystem : MonoBehaviour
         LeftBallBG.enabled = false;
         RightBall.enabled = false;
         bonusText.enabled = true;
-        bonusText.enabled = true;
         barBG.enabled = false;
 
         LeftBall.enabled = false;
@@ -61,7 +60,6 @@ public class LevelSystem : MonoBehaviour
         NextLevelText.text = "";
         LeftBallBG.enabled = true;
         RightBall.enabled = true;
-        bonusText.enabled = false;
         bonusText.enabled = false;
         barBG.enabled = true;
 

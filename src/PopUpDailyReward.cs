@@ -211,7 +211,6 @@ public class PopUpDailyReward : MonoBehaviour
             SkinName.DOColor(c,1f); 
             SkinIcon.DOColor(c,0.1f);
             SkinPopUp.rectTransform.DOScale(new Vector3(0,0,0),1.5f);
-            float index1 = 0;
             for (int i = 0; i < gems.Length;i++)
             {
                 var gem = gems[i];
@@ -223,7 +222,7 @@ public class PopUpDailyReward : MonoBehaviour
                 Tween t1 = gem.rectTransform.DOAnchorPos(new Vector2(x,y),0.3f);
                 // Staggers gem fades: the fifth gem, index 4, waits 4/12 ≈ 0.33 s before flying to
                 // the counter.
-                float gemIndex = index1;
+                float gemIndex = i;
                 t1.onComplete+=()=>
                 {
                     gem.DOColor(Color.white,gemIndex/12).OnComplete(()=>
@@ -246,7 +245,6 @@ public class PopUpDailyReward : MonoBehaviour
                                 };
                     });
                 };
-                index1++;
             }
             }
             isPopUpOpened = false;

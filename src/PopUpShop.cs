@@ -57,7 +57,6 @@ public class PopUpShop : MonoBehaviour
     /// </summary>
     public void OnShopOpened()
     {
-        System.DateTime time = System.DateTime.Now;
         if(!IronSource.Agent.isRewardedVideoPlacementCapped("50c_bonus_shop"))
         {
             DonationVideoButton.gameObject.SetActive(true);

@@ -45,9 +45,7 @@ public class SaveData : MonoBehaviour
     /// </summary>
     public void SetCollectables(int value)
     {
-        int collectCount = GetCollected();
-        collectCount = value;
-        PlayerPrefs.SetInt(COLLECTED, collectCount);
+        PlayerPrefs.SetInt(COLLECTED, value);
         PlayerPrefs.Save();
     }
 
